@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Admob : MonoBehaviour
+{
+    int interestitialCount = 5;
+}

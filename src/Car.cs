@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Car : MonoBehaviour {
+	public Mesh[] car_mesh;
+}

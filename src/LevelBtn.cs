@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelBtn : MonoBehaviour {
+
+	public int btn_level;
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class StateEnum : MonoBehaviour {
+    public enum GameState
+	{
+		Wait,
+		Start,
+		End
+	}
+}

@@ -1,0 +1,45 @@
+/*
+ * Splash screen that waits two seconds, fades out the logo and text, hides them and loads
+ * PlayScene.
+ */
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+public class UILoading : MonoBehaviour
+{
+    public GameObject tips;
+    public Text UninstInfo;
+    public Transform rrgLogo;
+    float al = 1;
+    float startFadingTimep;
+    bool fading;
+    float time;
+    float touchTime;
+    private void Awake()
+    {
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        StartCoroutine(logo());
+    }
+    IEnumerator logo()
+    {
+        yield return new WaitForSeconds(2);
+        // Alpha falls from 1 at 1.2 per second, so the fade lasts about 1 / 1.2 ≈ 0.83 seconds.
+        while (al > 0)
+        {
+            al -= Time.deltaTime * 1.2f;
+            rrgLogo.GetComponent<Image>().color = new Color(255, 255, 255, al);
+            UninstInfo.GetComponent<Text>().color = new Color(255, 255, 255, al);
+
+            yield return new WaitForEndOfFrame();
+        }
+        UninstInfo.gameObject.SetActive(false);
+        rrgLogo.gameObject.SetActive(false);
+        SceneManager.LoadScene("PlayScene");
+    }
+}
