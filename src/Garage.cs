@@ -110,6 +110,7 @@ public class Garage : MonoBehaviour {
 		}
 
 		CheckCarOwn();
+		ui.UpdateCarIndex();
 		StartCoroutine(WaitForChange(changTime));
 	}
 

@@ -67,6 +67,7 @@ public class Model : MonoBehaviour
         levelCupArr = new int[totalLevel];//设置拿杯数组长度
         levelCompleteArr = new int[totalLevel];//设置过关数组长度
         carOwnArr = new int[totalCars];//设置车数组长度
+        ONAUDIO = CheckIsAudioOn();
         //当前关卡
 
         Init(level);
@@ -201,7 +202,7 @@ public class Model : MonoBehaviour
     public void SetEndDate(float time)
     {
         float timePrefs = PlayerPrefs.GetFloat("timerLevel" + level);
-        if (timePrefs == 0 || time < levelCompleteTimeArr[level])
+        if (timePrefs == 0 || time < timePrefs)
         {
             PlayerPrefs.SetFloat("timerLevel" + level.ToString(), time);
         }

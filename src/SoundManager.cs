@@ -53,7 +53,7 @@ public class SoundManager : MonoBehaviour
                 soundManager.PlayOneShot(sfx_water);
                 break;
             case "Bomb":
-                soundManager.PlayOneShot(sfx_water);
+                soundManager.PlayOneShot(sfx_bomb);
                 break;
             case "Click":
                 soundManager.PlayOneShot(sfx_click);

@@ -585,7 +585,7 @@ public class UI : MonoBehaviour
 
 	public void UpdateCarIndex()
 	{
-		
+		text_car_index.text = garage.GetCarIndexString();
 	}
 
 	public void DeleteDate()
