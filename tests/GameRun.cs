@@ -33,7 +33,23 @@ public sealed class GameRun : IDisposable
 
 	public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
-	public static Model Model { get { return Get<Model>("Model"); } }
+	public static Model SceneModel { get { return Get<Model>("Model"); } }
+
+	public static bool Active(string name) { return GameObject.Find(name) != null; }
+
+	public static string Text(string name) { return Get<UnityEngine.UI.Text>(name).text; }
+
+	public static string Tip { get { return Text("txt_tipsInfo"); } }
+
+	public static int Coins { get { return PlayerPrefs.GetInt("S_Coins"); } }
+
+	// Saved data made before the game starts.
+	public static string Saved(string key, int value)
+	{
+		Application.persistentDataPath = Directory.CreateTempSubdirectory("drift").FullName;
+		PlayerPrefs.SetInt(key, value);
+		return Application.persistentDataPath;
+	}
 
 	public void Dispose()
 	{

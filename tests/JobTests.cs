@@ -5,25 +5,10 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 public class JobTests
 {
-	static bool Active(string name) { return GameObject.Find(name) != null; }
-
-	static string Text(string name) { return GameRun.Get<Text>(name).text; }
-
-	static string Tip { get { return Text("txt_tipsInfo"); } }
-
-	static int Coins { get { return PlayerPrefs.GetInt("S_Coins"); } }
-
-	// Saved data made before the game starts.
-	static string Saved(string key, int value)
-	{
-		Application.persistentDataPath = Directory.CreateTempSubdirectory("drift").FullName;
-		PlayerPrefs.SetInt(key, value);
-		return Application.persistentDataPath;
-	}
-
 	[Fact]
 	public void StartUpFadesTheLogoOpensPlaySceneAndRunsTheDailyReset()
 	{
@@ -31,7 +16,7 @@ public class JobTests
 		PlayerPrefs.SetInt("Challenge", 1);
 		using var run = new GameRun(data);
 		run.Run("wait 2.5");
-		Assert.InRange(GameRun.Get<Image>("rrgLogo").color.a, 0.01f, 0.99f);
+		Assert.InRange(Get<Image>("rrgLogo").color.a, 0.01f, 0.99f);
 		run.Run("wait 1.5");
 		Assert.Equal("PlayScene", World.ActiveScene);
 		Assert.True(Active("startPage"));
@@ -52,19 +37,19 @@ public class JobTests
 		using var run = new GameRun();
 		run.Level(1);
 		run.Run("hit Cup", "hit Coin", "hit Coin", "hit Coin", "wait 2", "Notification OnClickHome", "wait 1", "Notification OnClickStart");
-		Assert.Equal(12, GameRun.Get<LevelManager>("levelPage").levelBtns.Length);
-		Assert.True(GameRun.Get<Button>("levelBtns2").interactable);
-		Assert.False(GameRun.Get<Button>("levelBtns3").interactable);
+		Assert.Equal(12, Get<LevelManager>("levelPage").levelBtns.Length);
+		Assert.True(Get<Button>("levelBtns2").interactable);
+		Assert.False(Get<Button>("levelBtns3").interactable);
 		Assert.Equal("img_cup_full", GameObject.Find("levelBtns1").transform.FindChild("img_cup").GetComponent<Image>().sprite.name);
-		Assert.Equal(GameRun.Model.GetLevelTimerText(1), GameObject.Find("levelBtns1").transform.FindChild("text_timer").GetComponent<Text>().text);
+		Assert.Equal(SceneModel.GetLevelTimerText(1), GameObject.Find("levelBtns1").transform.FindChild("text_timer").GetComponent<Text>().text);
 		Assert.Equal("img_cup_empty", GameObject.Find("levelBtns2").transform.FindChild("img_cup").GetComponent<Image>().sprite.name);
 		run.Run("Notification OnClickChangeLevelPage true", "wait 0.5");
 		Assert.Equal("场景 2", Text("text_levelPage_world"));
-		Assert.Equal("tex_block_world2", GameRun.Get<Map>("Map").mat_block.mainTexture.name);
-		Assert.False(GameRun.Get<Button>("levelBtns1").interactable);
+		Assert.Equal("tex_block_world2", Get<Map>("Map").mat_block.mainTexture.name);
+		Assert.False(Get<Button>("levelBtns1").interactable);
 		run.Run("Notification OnClickChangeLevelPage false", "wait 0.5", "click levelBtns2");
 		Assert.Equal("场景 1", Text("text_levelPage_world"));
-		Assert.Equal(2, GameRun.Model.level);
+		Assert.Equal(2, SceneModel.level);
 	}
 
 	[Fact]
@@ -80,7 +65,7 @@ public class JobTests
 		run.Run("wait 1", "hit Cup", "hit Coin", "hit Coin", "hit Coin", "wait 4.5");
 		Assert.True(Active("winPage"));
 		float slow = PlayerPrefs.GetFloat("timerLevel1");
-		Assert.Equal(GameRun.Model.ConvertTimerFromIntToString(slow), Text("text_timer_end"));
+		Assert.Equal(SceneModel.ConvertTimerFromIntToString(slow), Text("text_timer_end"));
 		Assert.Equal(1, PlayerPrefs.GetInt("levelComplete2"));
 		Assert.Equal(1, PlayerPrefs.GetInt("cupLevel1"));
 		Assert.Equal(10, Coins);
@@ -108,7 +93,7 @@ public class JobTests
 		string bomb = run.Run("hit Bomb");
 		Assert.Contains("[audio] sfx_bomb", bomb);
 		Assert.True(Active("faceAnim(Clone)"));
-		Assert.Equal(RigidbodyConstraints.None, GameRun.Get<Rigidbody>("Player").constraints);
+		Assert.Equal(RigidbodyConstraints.None, Get<Rigidbody>("Player").constraints);
 		bomb += run.Run("wait 2");
 		Assert.True(Active("endPage"));
 		Assert.DoesNotContain("ShowInterstitial(restart)", bomb);
@@ -140,7 +125,7 @@ public class JobTests
 		Assert.Equal("关卡 2", Text("text_level"));
 		run.Run("Notification OnClickHome", "wait 0.5");
 		Assert.True(Active("startPage"));
-		Assert.Equal(1, GameRun.Model.level);
+		Assert.Equal(1, SceneModel.level);
 	}
 
 	[Fact]
@@ -148,7 +133,7 @@ public class JobTests
 	{
 		using var run = new GameRun();
 		run.Run("wait 4", "Notification OnClickZoom", "wait 3");
-		Camera camera = GameRun.Get<Camera>("Main Camera");
+		Camera camera = Get<Camera>("Main Camera");
 		Assert.True(camera.orthographicSize >= 30f);
 		run.Run("Notification OnClickZoom", "wait 3");
 		Assert.True(camera.orthographicSize <= 13f);
@@ -162,17 +147,17 @@ public class JobTests
 		{
 			data = Application.persistentDataPath;
 			run.Run("wait 4", "Notification OnClickSound");
-			Assert.Equal(0f, GameRun.Get<AudioSource>("SoundManager").volume);
-			Assert.Equal("spr_sound_off", GameRun.Get<UI>("UI").img_btn_sound.sprite.name);
+			Assert.Equal(0f, Get<AudioSource>("SoundManager").volume);
+			Assert.Equal("spr_sound_off", Get<UI>("UI").img_btn_sound.sprite.name);
 		}
 		Model.ONAUDIO = true;
 		using (var run = new GameRun(data))
 		{
 			run.Run("wait 4");
-			Assert.Equal(0f, GameRun.Get<AudioSource>("SoundManager").volume);
+			Assert.Equal(0f, Get<AudioSource>("SoundManager").volume);
 			run.Run("Notification OnClickSound");
-			Assert.Equal(1f, GameRun.Get<AudioSource>("SoundManager").volume);
-			Assert.Equal("spr_sound_on", GameRun.Get<UI>("UI").img_btn_sound.sprite.name);
+			Assert.Equal(1f, Get<AudioSource>("SoundManager").volume);
+			Assert.Equal("spr_sound_on", Get<UI>("UI").img_btn_sound.sprite.name);
 		}
 	}
 
@@ -212,11 +197,11 @@ public class JobTests
 		run.Run("wait 1", "swipe left");
 		Assert.Equal("3/3", Text("text_car_index"));
 		Assert.Equal("20", Text("txt_carPrice"));
-		Assert.Equal("UI/img_gem", GameRun.Get<Image>("carPrice").sprite.name);
+		Assert.Equal("UI/img_gem", Get<Image>("carPrice").sprite.name);
 		run.Run("Notification OnClickGarageBuy");
 		Assert.StartsWith("钻石不足", Tip);
 		run.Run("Notification OnClickSelectAndChangeToLevelPage", "wait 1");
-		Assert.Equal("car3", GameRun.Get<MeshFilter>("car").mesh.name);
+		Assert.Equal("car3", Get<MeshFilter>("car").mesh.name);
 	}
 
 	[Fact]
@@ -252,7 +237,7 @@ public class JobTests
 		run.Run("wait 4", "Notification OnClickShop");
 		Assert.Equal("累计消费六元永久去除广告", Text("txt_tips"));
 		Assert.Equal("首充只需1元\n获得宝石", Text("txt_hotTips1"));
-		Assert.Equal("first", GameRun.Get<Image>("hotTips1").overrideSprite.name);
+		Assert.Equal("first", Get<Image>("hotTips1").overrideSprite.name);
 		run.Run("click buyItems5", "wait 2");
 		Assert.Equal(5, Saver.GetGem());
 		Assert.Equal(100, Coins);
@@ -270,7 +255,7 @@ public class JobTests
 		AndroidActivity.current = new PaidActivity();
 		run.Run("wait 4", "Notification OnClickShop", "click buyItems1", "wait 2");
 		Assert.Equal(60, Saver.GetGem());
-		Assert.Equal("hot", GameRun.Get<Image>("hotTips1").overrideSprite.name);
+		Assert.Equal("hot", Get<Image>("hotTips1").overrideSprite.name);
 		run.Run("click buyItems2", "wait 2");
 		Assert.Equal(60 + 396, Saver.GetGem());
 		Assert.False(Active("hotTips2"));
@@ -286,7 +271,7 @@ public class JobTests
 		Assert.True(Active("btn"));
 		run.Run("Notification OnClickGift");
 		Assert.InRange(Coins, 10, 29);
-		Assert.Equal("gift_page", GameRun.Get<Animator>("UI").lastTrigger);
+		Assert.Equal("gift_page", Get<Animator>("UI").lastTrigger);
 		Assert.False(Active("btn"));
 		run.Run("wait 590");
 		Assert.False(Active("btn"));
@@ -321,7 +306,7 @@ public class JobTests
 		using (var run = new GameRun())
 		{
 			run.Run("wait 4", "Notification OnClickGoodComment");
-			Assert.True(GameRun.Get<Toggle>("tog_types5").isOn);
+			Assert.True(Get<Toggle>("tog_types5").isOn);
 			run.Run("GoodComment OnClickToggle 5", "GoodComment OnClickOk");
 			Assert.Equal(100, Coins);
 			Assert.False(Active("btn_GoodComment"));
@@ -373,7 +358,7 @@ public class JobTests
 		run.Level(1);
 		run.Run("hit Coin", "hit Coin", "hit Coin", "wait 2");
 		Assert.True(PlayerPrefs.GetFloat("timerLevel1") > 0f);
-		UI before = GameRun.Get<UI>("UI");
+		UI before = Get<UI>("UI");
 		run.Run("Notification OnClickDeleteDate");
 		Assert.Equal(0f, PlayerPrefs.GetFloat("timerLevel1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("levelComplete2"));
@@ -409,7 +394,7 @@ public class JobTests
 	{
 		using var run = new GameRun();
 		run.Run("wait 4");
-		Mesh sea = GameRun.Get<MeshFilter>("Sea").mesh;
+		Mesh sea = Get<MeshFilter>("Sea").mesh;
 		float[] before = sea.vertices.Select(v => v.y).ToArray();
 		run.Run("wait 0.3");
 		float[] after = sea.vertices.Select(v => v.y).ToArray();
