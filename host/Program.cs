@@ -33,21 +33,29 @@ namespace Host
 			string[] words = line.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0 || words[0].StartsWith("#")) return true;
 			string arg = words.Length > 1 ? words[1] : null;
-			switch (words[0])
+			try
 			{
-				case "quit": return false;
-				case "wait": World.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture)); return !World.QuitRequested;
-				case "show": Show(); return true;
-				case "click": Click(arg); break;
-				case "type": Type(arg, words.Length > 2 ? words[2] : ""); break;
-				case "hold": Input.Press(new Vector3(arg == "left" ? Screen.width / 4f : Screen.width * 3f / 4f, Screen.height / 2f, 0f)); break;
-				case "release": Input.Release(); break;
-				case "swipe": Swipe(arg == "right"); break;
-				case "key": if (arg == "escape") Input.PressKey(KeyCode.Escape); break;
-				case "hit": Hit(arg); break;
-				case "background": World.SendToAll("OnApplicationPause", true); break;
-				case "foreground": World.SendToAll("OnApplicationPause", false); break;
-				default: Send(words); break;
+				switch (words[0])
+				{
+					case "quit": return false;
+					case "wait": World.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture)); return !World.QuitRequested;
+					case "show": Show(); return true;
+					case "click": Click(arg); break;
+					case "type": Type(arg, words.Length > 2 ? words[2] : ""); break;
+					case "hold": Input.Press(new Vector3(arg == "left" ? Screen.width / 4f : Screen.width * 3f / 4f, Screen.height / 2f, 0f)); break;
+					case "release": Input.Release(); break;
+					case "swipe": Swipe(arg == "right"); break;
+					case "key": if (arg == "escape") Input.PressKey(KeyCode.Escape); break;
+					case "hit": Hit(arg); break;
+					case "background": World.SendToAll("OnApplicationPause", true); break;
+					case "foreground": World.SendToAll("OnApplicationPause", false); break;
+					default: Send(words); break;
+				}
+			}
+			catch (Exception e) when (e is FormatException || e is ArgumentException)
+			{
+				Console.WriteLine(line + ": " + e.Message);
+				return true;
 			}
 			Settle();
 			return !World.QuitRequested;

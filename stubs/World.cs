@@ -164,10 +164,11 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray()) Awaken(child.gameObject);
 		}
 
+		// Deactivating an object ends the coroutines of its scripts and its children's.
 		internal static void StopRoutines(GameObject go)
 		{
-			foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>()) mb.routines.Clear();
 			foreach (Component c in go.components) if (c is MonoBehaviour mb) mb.routines.Clear();
+			foreach (Transform child in go.transform.children) StopRoutines(child.gameObject);
 		}
 
 		internal static void Destroy(Object target, float delay)
