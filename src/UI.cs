@@ -462,6 +462,7 @@ public class UI : MonoBehaviour
 	{
 		pausePage.SetActive(false);
 		runPage.SetActive(true);
+		control.ChangeGameState(GameState.Run);
 	}
 
 	public void UpdateCoin(int num = 0)

@@ -113,11 +113,14 @@ public class JobTests
 		Transform car = GameObject.Find("Player").transform;
 		run.Run("Notification OnClickPause");
 		Vector3 paused = car.position;
+		string timer = Text("text_timer");
 		run.Run("wait 1");
 		Assert.Equal(paused, car.position);
+		Assert.Equal(timer, Text("text_timer"));
 		Assert.True(Active("pausePage"));
 		run.Run("Notification OnClickResume", "wait 0.5");
 		Assert.NotEqual(paused, car.position);
+		Assert.NotEqual(timer, Text("text_timer"));
 		run.Run("Notification OnClickRestart");
 		Assert.True(Active("countDownPage"));
 		Assert.Equal("关卡 1", Text("text_level"));
