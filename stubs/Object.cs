@@ -55,8 +55,6 @@ namespace UnityEngine
 
 		public bool isStatic;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -146,8 +144,6 @@ namespace UnityEngine
 		public override string name { get { return m_go.name; } set { m_go.name = value; } }
 
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-
-		public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(); }
 
 		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
 
