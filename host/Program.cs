@@ -124,15 +124,23 @@ namespace Host
 			else car.SendMessage("OnCollisionEnter", new Collision(collider));
 		}
 
-		// Each active page, and each active object with a Text or a Button, indented by depth; then the car.
+		// Each active page, and each active object with a Text or a Button, indented by depth; then, in
+		// PlayScene, the car and its mesh, the camera's size, the sea's heights and the floor's texture.
 		static void Show()
 		{
 			Console.WriteLine("--- " + World.ActiveScene);
 			foreach (GameObject root in World.Roots.ToArray()) Show(root, 0);
 			GameObject car = GameObject.Find("Player");
-			if (car != null)
-				Console.WriteLine("car at " + car.transform.position + " heading " + Mathf.RoundToInt(car.transform.eulerAngles.y));
+			if (car == null) return;
+			Console.WriteLine("car at " + car.transform.position + " heading " + Mathf.RoundToInt(car.transform.eulerAngles.y)
+				+ " mesh " + car.GetComponent<Player>().car.GetComponent<MeshFilter>().mesh.name);
+			Console.WriteLine("camera size " + Number(GameObject.Find("Main Camera").GetComponent<Camera>().orthographicSize));
+			float[] heights = GameObject.Find("Sea").GetComponent<MeshFilter>().mesh.vertices.Select(v => v.y).ToArray();
+			Console.WriteLine("sea heights " + Number(heights.Min()) + " to " + Number(heights.Max()));
+			Console.WriteLine("floor texture " + GameObject.Find("Map").GetComponent<Map>().mat_floor.mainTexture?.name);
 		}
+
+		static string Number(float value) { return value.ToString("0.##", CultureInfo.InvariantCulture); }
 
 		static void Show(GameObject go, int depth)
 		{

@@ -154,7 +154,7 @@ public class Model : MonoBehaviour
         int second;
         int milisecond;
         minute = (int)Mathf.Floor(timer / 60);
-        second = Mathf.RoundToInt(timer % 60);
+        second = (int)Mathf.Floor(timer % 60);
         milisecond = (int)((timer - (int)timer) * 100);
         if (minute <= 0)
         {

@@ -379,7 +379,7 @@ public class UI : MonoBehaviour
 			
 		}
 		LevelManager levelManager = levelPage.GetComponent<LevelManager>();
-		levelManager.OnChangeLevelPage(isNext,0);
+		levelManager.OnChangeLevelPage(isNext,goToPage);
 		StartCoroutine(WaitForChangeText());
 		int currentPage = levelManager.GetPage();
 		if(currentPage==levelManager.minLevelPage)

@@ -17,8 +17,8 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints;
 		public bool useGravity = true;
 
-		// Mass 1: a force adds to the velocity.
-		public void AddForce(Vector3 force) { velocity += force; }
+		// Mass 1, the engine's default force mode: the velocity gains force / mass x the frame's time.
+		public void AddForce(Vector3 force) { velocity += force * Time.deltaTime; }
 
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
 		{

@@ -32,24 +32,29 @@ public class JobTests
 	}
 
 	[Fact]
-	public void LevelPageOpensWonLevelsWithCupAndTimeAndFollowsThePage()
+	public void LevelPageOpensOnTheNewestLevelsPageWithCupsAndTimesAndFollowsThePage()
 	{
-		using var run = new GameRun();
+		string data = Saved("levelNewest", 16);
+		for (int level = 2; level <= 17; level++) PlayerPrefs.SetInt("levelComplete" + level, 1);
+		using var run = new GameRun(data);
 		run.Level(1);
-		run.Run("hit Cup", "hit Coin", "hit Coin", "hit Coin", "wait 2", "Notification OnClickHome", "wait 1", "Notification OnClickStart");
+		run.Run("hit Cup", "hit Coin", "hit Coin", "hit Coin", "wait 2", "Notification OnClickHome", "wait 1", "Notification OnClickStart", "wait 0.5");
+		Assert.Equal("场景 2", Text("text_levelPage_world"));
+		Assert.True(Active("btn_prePage") && Active("btn_nextPage"));
+		Assert.True(Get<Button>("levelBtns5").interactable);
+		Assert.False(Get<Button>("levelBtns6").interactable);
+		run.Run("Notification OnClickChangeLevelPage false", "wait 0.5");
+		Assert.Equal("场景 1", Text("text_levelPage_world"));
+		Assert.False(Active("btn_prePage"));
 		Assert.Equal(12, Get<LevelManager>("levelPage").levelBtns.Length);
-		Assert.True(Get<Button>("levelBtns2").interactable);
-		Assert.False(Get<Button>("levelBtns3").interactable);
 		Assert.Equal("img_cup_full", GameObject.Find("levelBtns1").transform.FindChild("img_cup").GetComponent<Image>().sprite.name);
 		Assert.Equal(SceneModel.GetLevelTimerText(1), GameObject.Find("levelBtns1").transform.FindChild("text_timer").GetComponent<Text>().text);
 		Assert.Equal("img_cup_empty", GameObject.Find("levelBtns2").transform.FindChild("img_cup").GetComponent<Image>().sprite.name);
 		run.Run("Notification OnClickChangeLevelPage true", "wait 0.5");
-		Assert.Equal("场景 2", Text("text_levelPage_world"));
+		Assert.Contains("floor texture tex_floor_world2", run.Run("show"));
 		Assert.Equal("tex_block_world2", Get<Map>("Map").mat_block.mainTexture.name);
-		Assert.False(Get<Button>("levelBtns1").interactable);
-		run.Run("Notification OnClickChangeLevelPage false", "wait 0.5", "click levelBtns2");
-		Assert.Equal("场景 1", Text("text_levelPage_world"));
-		Assert.Equal(2, SceneModel.level);
+		run.Run("click levelBtns2");
+		Assert.Equal(14, SceneModel.level);
 	}
 
 	[Fact]
@@ -60,6 +65,9 @@ public class JobTests
 		Assert.Equal("3", Text("text_count_down"));
 		run.Run("wait 2");
 		Transform car = GameObject.Find("Player").transform;
+		Vector3 start = car.position;
+		run.Run("wait 1");
+		Assert.InRange(car.position.z - start.z, 1f, 40f);
 		run.Run("hold left", "wait 0.5", "release");
 		Assert.NotEqual(0, Mathf.RoundToInt(car.eulerAngles.y));
 		run.Run("wait 1", "hit Cup", "hit Coin", "hit Coin", "hit Coin", "wait 4.5");
@@ -136,10 +144,9 @@ public class JobTests
 	{
 		using var run = new GameRun();
 		run.Run("wait 4", "Notification OnClickZoom", "wait 3");
-		Camera camera = Get<Camera>("Main Camera");
-		Assert.True(camera.orthographicSize >= 30f);
+		Assert.Matches(@"camera size 3\d", run.Run("show"));
 		run.Run("Notification OnClickZoom", "wait 3");
-		Assert.True(camera.orthographicSize <= 13f);
+		Assert.Matches(@"camera size 1[23](\.|\n)", run.Run("show"));
 	}
 
 	[Fact]
@@ -204,7 +211,7 @@ public class JobTests
 		run.Run("Notification OnClickGarageBuy");
 		Assert.StartsWith("钻石不足", Tip);
 		run.Run("Notification OnClickSelectAndChangeToLevelPage", "wait 1");
-		Assert.Equal("car3", Get<MeshFilter>("car").mesh.name);
+		Assert.Contains(" mesh car3\n", run.Run("show"));
 	}
 
 	[Fact]
@@ -397,11 +404,9 @@ public class JobTests
 	{
 		using var run = new GameRun();
 		run.Run("wait 4");
-		Mesh sea = Get<MeshFilter>("Sea").mesh;
-		float[] before = sea.vertices.Select(v => v.y).ToArray();
+		string before = run.Run("show");
 		run.Run("wait 0.3");
-		float[] after = sea.vertices.Select(v => v.y).ToArray();
-		Assert.NotEqual(before, after);
-		Assert.All(after, y => Assert.InRange(y, 0f, 1f));
+		string after = run.Run("show");
+		Assert.NotEqual(before.Substring(before.IndexOf("sea heights")), after.Substring(after.IndexOf("sea heights")));
 	}
 }

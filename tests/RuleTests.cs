@@ -1,5 +1,7 @@
 // Tests of the rules that the jobs rest on, by part, each on a path that no job test takes.
 using System;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,8 +14,8 @@ public class ModelRules
 	{
 		using var run = new GameRun();
 		run.Run("wait 4");
-		Assert.Equal("05:25", SceneModel.ConvertTimerFromIntToString(5.25f));
-		Assert.Equal("1:15:25", SceneModel.ConvertTimerFromIntToString(75.25f));
+		Assert.Equal("05:75", SceneModel.ConvertTimerFromIntToString(5.75f));
+		Assert.Equal("1:15:75", SceneModel.ConvertTimerFromIntToString(75.75f));
 		Assert.Equal(" -- : -- : -- ", SceneModel.ConvertTimerFromIntToString(0f));
 	}
 
@@ -86,6 +88,21 @@ public class MapRules
 			map.m_defaultMap = new TextAsset("1,1,1," + direction + ",1\np\n");
 			map.CreateDefaultMap();
 			Assert.Equal(heading, Mathf.RoundToInt(GameObject.Find("Player").transform.eulerAngles.y));
+		}
+	}
+
+	[Fact]
+	public void EveryMapsStartFacesTwoTilesOfOpenFloor()
+	{
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Maps")))
+		{
+			string[] lines = File.ReadAllLines(file);
+			string[][] rows = lines.Skip(1).Where(line => line.Trim() != "").Select(line => line.Trim().Split(',')).ToArray();
+			int direction = int.Parse(lines[0].Split(',')[3]);
+			int row = Array.FindIndex(rows, tiles => tiles.Contains("p")), column = Array.IndexOf(rows[row], "p");
+			int down = direction == 2 ? 1 : direction == 8 ? -1 : 0, right = direction == 6 ? 1 : direction == 4 ? -1 : 0;
+			for (int step = 1; step <= 2; step++)
+				Assert.True("0c$".Contains(rows[row + down * step][column + right * step]), Path.GetFileName(file));
 		}
 	}
 }
