@@ -103,6 +103,7 @@ namespace UnityEngine
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
+		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
 		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }

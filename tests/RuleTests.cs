@@ -129,6 +129,19 @@ public class LevelPageRules
 		run.Run("click levelBtns12");
 		Assert.Equal(60, SceneModel.level);
 	}
+
+	[Fact]
+	public void ANewestLevelPastTheLastPageOpensTheLastPage()
+	{
+		string data = Saved("levelNewest", 50);
+		for (int level = 2; level <= 51; level++) PlayerPrefs.SetInt("levelComplete" + level, 1);
+		using var run = new GameRun(data);
+		run.Run("wait 4", "Notification OnClickStart", "wait 0.5");
+		Assert.Equal("场景 5", Text("text_levelPage_world"));
+		run.Run("click levelBtns2", "wait 1");
+		Assert.Equal(50, SceneModel.level);
+		Assert.Contains("floor texture tex_floor_world5", run.Run("show"));
+	}
 }
 
 public class TimeRules
