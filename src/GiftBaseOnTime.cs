@@ -42,7 +42,7 @@ public class GiftBaseOnTime : MonoBehaviour {
 
 	public int GetTotalCurrentSec(){
 		
-		int currentTotalSeconds = int.Parse(DateTime.Now.ToString("dd"))*3600*24 + int.Parse(DateTime.Now.ToString("HH"))*3600 + int.Parse(DateTime.Now.ToString("mm"))*60 + int.Parse(DateTime.Now.ToString("ss"));
+		int currentTotalSeconds = (int)(DateTime.Now - new DateTime(2000,1,1)).TotalSeconds;
 		return currentTotalSeconds;
 	}
 		
@@ -82,6 +82,7 @@ public class GiftBaseOnTime : MonoBehaviour {
 		GameObject.FindGameObjectWithTag("Model").GetComponent<GemManager>().UpdateCoin(num);
 		
 		countTime = 0;
+		PlayerPrefs.SetInt("giftTime",GetTotalCurrentSec());
 		CheckIsGiftReady();
 		ShowHideBtn();
 		StartInvoke();

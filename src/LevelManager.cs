@@ -26,7 +26,7 @@ public class LevelManager : MonoBehaviour {
 		UI ui = GameObject.FindGameObjectWithTag("UI").GetComponent<UI>();
 
 		int nLevel = model.GetNewestLevel();
-		int page = Mathf.Min(nLevel / 8, maxLevelPage);
+		int page = Mathf.Min(nLevel / 12 + 1, maxLevelPage);
 
 		OnChangeLevelPage(false,page);
 		ui.ChangeLevelPage(false , page);

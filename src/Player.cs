@@ -55,7 +55,6 @@ public class Player : MonoBehaviour
         if (isEnd){
             return;
         }
-        MouseControl();
 
     }
     private void FixedUpdate()

@@ -61,6 +61,7 @@ public class SignIn : MonoBehaviour
         ui.SetSignTipsFalse();
 
         btn_get.GetComponent<Image>().color = Color.gray;
+        btn_get.onClick.RemoveAllListeners();
         btn_Free.gameObject.SetActive(false);
         // The index advances before it is saved, so reopening shows the claimed day ticked.
         // Reaching 7 also sets the open-sign flag.

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the engine's player loop: the one shared world of scene objects, the frame loop
- * (Start, FixedUpdate, plain physics, Update, invokes, coroutines, end of frame, destroys, scene
- * loads), messages by name, Instantiate, and the scene builders that host/ registers.
+ * (Start, FixedUpdate while time runs, plain physics, Update, invokes, coroutines, end of frame,
+ * destroys, scene loads), messages by name, Instantiate, and the scene builders that host/ registers.
  */
 using System;
 using System.Collections.Generic;
@@ -100,7 +100,7 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour mb in Live())
 				if (!mb.started) { mb.started = true; Call(mb, "Start", false, null); }
-			foreach (MonoBehaviour mb in Live().Where(b => b.started)) Call(mb, "FixedUpdate", false, null);
+			if (Time.timeScale > 0f) foreach (MonoBehaviour mb in Live().Where(b => b.started)) Call(mb, "FixedUpdate", false, null);
 			foreach (Rigidbody rb in bodies.ToArray())
 				if (!rb.destroyed && rb.gameObject.activeInHierarchy) rb.transform.position += rb.velocity * Time.deltaTime;
 			foreach (MonoBehaviour mb in Live().Where(b => b.started)) Call(mb, "Update", false, null);

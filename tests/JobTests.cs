@@ -122,8 +122,10 @@ public class JobTests
 		run.Run("Notification OnClickPause");
 		Vector3 paused = car.position;
 		string timer = Text("text_timer");
-		run.Run("wait 1");
+		float heading = car.eulerAngles.y;
+		run.Run("hold left", "wait 1", "release");
 		Assert.Equal(paused, car.position);
+		Assert.Equal(heading, car.eulerAngles.y);
 		Assert.Equal(timer, Text("text_timer"));
 		Assert.True(Active("pausePage"));
 		run.Run("Notification OnClickResume", "wait 0.5");
@@ -221,7 +223,7 @@ public class JobTests
 		{
 			run.Run("wait 4", "Notification OnClickSignIn");
 			Assert.True(Active("btn_Free"));
-			run.Run("click btn_get");
+			run.Run("click btn_get", "click btn_get");
 			Assert.Equal(50, Coins);
 			Assert.True(Active("img_SignsOk1"));
 			Assert.Equal(1, Saver.GetSignIn());

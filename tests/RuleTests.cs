@@ -240,7 +240,9 @@ public class PanelRules
 		using (var run = new GameRun())
 		{
 			data = Application.persistentDataPath;
-			run.Run("wait 4", "Notification OnClickGift");
+			run.Run("wait 4");
+			PlayerPrefs.SetInt("giftTime", Get<GiftBaseOnTime>("Gift").GetTotalCurrentSec() - 700);
+			run.Run("Notification OnClickGift");
 			Assert.Equal("10:0", Text("timeNeedText"));
 			run.Run("wait 1");
 			Assert.Equal("9:59", Text("timeNeedText"));
