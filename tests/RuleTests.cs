@@ -133,7 +133,7 @@ public class LevelPageRules
 	[Fact]
 	public void ANewestLevelPastTheLastPageOpensTheLastPage()
 	{
-		string data = Saved("levelNewest", 50);
+		string data = Saved("levelNewest", 60);
 		for (int level = 2; level <= 51; level++) PlayerPrefs.SetInt("levelComplete" + level, 1);
 		using var run = new GameRun(data);
 		run.Run("wait 4", "Notification OnClickStart", "wait 0.5");
