@@ -44,7 +44,7 @@ public class FxManager : MonoBehaviour {
 
 	private void CreateEffect( Vector3 pos , float duration , GameObject parentObj ,bool isFollowPlayer = false)
 	{	
-		GameObject objFx = Instantiate(fx,pos,Quaternion.Euler(0,0,0)) as GameObject;
+		GameObject objFx = Instantiate(fx,pos,Quaternion.Euler(0,0,0));
 
 		objFx.transform.parent = parentObj.transform;
 		

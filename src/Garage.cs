@@ -43,8 +43,8 @@ public class Garage : MonoBehaviour {
 
 			Vector3 newpos = new Vector3(x,0,y) + centerPos;
 
-			GameObject newObj = Instantiate(cars[i],newpos, Quaternion.identity) as GameObject;
-			newObj.transform.FindChild("Car").transform.FindChild("Mesh").GetComponent<MeshFilter>().mesh = newObj.GetComponent<Car>().car_mesh[i];
+			GameObject newObj = Instantiate(cars[i],newpos, Quaternion.identity);
+			newObj.transform.FindChild("Car").FindChild("Mesh").GetComponent<MeshFilter>().mesh = newObj.GetComponent<Car>().car_mesh[i];
 		
 			tempCars[i] = newObj;
 

@@ -146,7 +146,7 @@ public class GemManager : MonoBehaviour {
 		for(int i=0;i<10;i++)
 		{
 	
-			GameObject obj_cup = Instantiate(obj_cup_moving , startPos ,Quaternion.identity) as GameObject;
+			GameObject obj_cup = Instantiate(obj_cup_moving , startPos ,Quaternion.identity);
 			obj_cup.GetComponent<Image>().overrideSprite = Resources.Load("UI/" + resType , typeof(Sprite)) as Sprite;
 			obj_cup.transform.parent = ui_top.transform;
 			obj_cup.transform.localScale = new Vector3(scale,scale,scale);

@@ -62,7 +62,7 @@ public class LevelManager : MonoBehaviour {
 		for(int i = 0 ; i < levelBtns.Length ;i ++)
 		{
 		
-			GameObject obj = levelBtns[i].gameObject;
+			GameObject obj = levelBtns[i];
 			
 			// remove all listener
 			obj.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -84,7 +84,7 @@ public class LevelManager : MonoBehaviour {
 	void ShowLevelInfo(int levelNum)
 	{
 		
-		GameObject level = levelBtns[levelNum].gameObject;
+		GameObject level = levelBtns[levelNum];
 		int levelNumInList = levelNum + levelPageNumPlus+1;
 		
 		if(model.IsGotCup(levelNumInList))

@@ -302,13 +302,13 @@ public class Map : MonoBehaviour
 
     private void CreateObject(GameObject obj, float x, float z, float y = 0, int rotationY = 0)
     {
-        GameObject _object = Instantiate(obj, new Vector3(x * Map.TILE_SCALE + m_mapData.offset_x, y, z * Map.TILE_SCALE + m_mapData.offset_z), Quaternion.Euler(0, rotationY, 0)) as GameObject;
+        GameObject _object = Instantiate(obj, new Vector3(x * Map.TILE_SCALE + m_mapData.offset_x, y, z * Map.TILE_SCALE + m_mapData.offset_z), Quaternion.Euler(0, rotationY, 0));
         _object.transform.parent = m_mapObjects.transform;
     }
 
     private void CreateBlock(GameObject obj, float x, float z, bool isCombine = true, float y = 0)
     {
-        GameObject _block = Instantiate(obj, new Vector3(x * Map.TILE_SCALE + m_mapData.offset_x, y, z * Map.TILE_SCALE + m_mapData.offset_z), Quaternion.identity) as GameObject;
+        GameObject _block = Instantiate(obj, new Vector3(x * Map.TILE_SCALE + m_mapData.offset_x, y, z * Map.TILE_SCALE + m_mapData.offset_z), Quaternion.identity);
         if (isCombine)
         {
             _block.transform.parent = m_mapBlocks.transform;
@@ -321,7 +321,7 @@ public class Map : MonoBehaviour
 
     private void CreateFloor(GameObject tile, float x, float z, bool isCombine = true, float y = 0,int rotationY = 0)
     {
-        GameObject _floor = Instantiate(tile, new Vector3(x * Map.TILE_SCALE + m_mapData.offset_x, y, z * Map.TILE_SCALE + m_mapData.offset_z),Quaternion.Euler(0,rotationY,0)) as GameObject;
+        GameObject _floor = Instantiate(tile, new Vector3(x * Map.TILE_SCALE + m_mapData.offset_x, y, z * Map.TILE_SCALE + m_mapData.offset_z),Quaternion.Euler(0,rotationY,0));
         if (isCombine)
         {
             _floor.transform.parent = m_mapFloor.transform;
@@ -347,12 +347,12 @@ public class Map : MonoBehaviour
         obj.AddComponent<MeshFilter>();
         obj.AddComponent<MeshCollider>();
         obj.AddComponent<MeshRenderer>();
-        obj.transform.GetComponent<Renderer>().material = mat;
-        obj.transform.GetComponent<MeshFilter>().mesh = new Mesh();
-        obj.transform.GetComponent<MeshFilter>().mesh.CombineMeshes(_combineInstances);
-        obj.transform.GetComponent<MeshCollider>().sharedMesh = obj.transform.GetComponent<MeshFilter>().mesh;
-        obj.transform.GetComponent<MeshFilter>().mesh.RecalculateBounds();
-        obj.transform.gameObject.SetActive(true);
+        obj.GetComponent<Renderer>().material = mat;
+        obj.GetComponent<MeshFilter>().mesh = new Mesh();
+        obj.GetComponent<MeshFilter>().mesh.CombineMeshes(_combineInstances);
+        obj.GetComponent<MeshCollider>().sharedMesh = obj.GetComponent<MeshFilter>().mesh;
+        obj.GetComponent<MeshFilter>().mesh.RecalculateBounds();
+        obj.SetActive(true);
         obj.isStatic = true;
         obj.GetComponent<MeshRenderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
         switch (tag)

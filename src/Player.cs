@@ -42,7 +42,7 @@ public class Player : MonoBehaviour
     {
         rb = GetComponent<Rigidbody>();
         m_animator = GetComponent<Animator>();
-        cam.GetComponent<Camera> ().orthographicSize = 20f;
+        cam.orthographicSize = 20f;
         tempTurnSpeed_02 = turnSpeed_02;
         ChangeCar(control.model.currentCar);
     }
@@ -65,9 +65,9 @@ public class Player : MonoBehaviour
         }
         if (roomIn)
         {
-            if (cam.GetComponent<Camera>().orthographicSize > 13f)
+            if (cam.orthographicSize > 13f)
             {
-                cam.GetComponent<Camera>().orthographicSize -= zoomSpeed;
+                cam.orthographicSize -= zoomSpeed;
             }
             else
             {
@@ -76,9 +76,9 @@ public class Player : MonoBehaviour
         }
         if (roomOut)
         {
-            if (cam.GetComponent<Camera>().orthographicSize < 30f)
+            if (cam.orthographicSize < 30f)
             {
-                cam.GetComponent<Camera>().orthographicSize += zoomSpeed;
+                cam.orthographicSize += zoomSpeed;
             }
             else
             {

@@ -65,12 +65,12 @@ public static class Saver
         string second = (time % 60).ToString();
 
         string aa = string.Format("{0}{1}:{2}{3}:{4}{5}"
-                            , (hour.ToString().Length == 2 ? int.Parse(hour.Substring(0, 1)) : 0)
-                            , (hour.ToString().Length == 2 ? int.Parse(hour.Substring(1, 1)) : int.Parse(hour.Substring(0, 1)))
-                            , (minute.ToString().Length == 2 ? int.Parse(minute.Substring(0, 1)) : 0)
-                            , (minute.ToString().Length == 2 ? int.Parse(minute.Substring(1, 1)) : int.Parse(minute.Substring(0, 1)))
-                            , (second.ToString().Length == 2 ? int.Parse(second.Substring(0, 1)) : 0)
-                            , (second.ToString().Length == 2 ? int.Parse(second.Substring(1, 1)) : int.Parse(second.Substring(0, 1))));
+                            , (hour.Length == 2 ? int.Parse(hour.Substring(0, 1)) : 0)
+                            , (hour.Length == 2 ? int.Parse(hour.Substring(1, 1)) : int.Parse(hour.Substring(0, 1)))
+                            , (minute.Length == 2 ? int.Parse(minute.Substring(0, 1)) : 0)
+                            , (minute.Length == 2 ? int.Parse(minute.Substring(1, 1)) : int.Parse(minute.Substring(0, 1)))
+                            , (second.Length == 2 ? int.Parse(second.Substring(0, 1)) : 0)
+                            , (second.Length == 2 ? int.Parse(second.Substring(1, 1)) : int.Parse(second.Substring(0, 1))));
         return aa;
     }
 

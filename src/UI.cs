@@ -256,7 +256,7 @@ public class UI : MonoBehaviour
 			return;
 		}
 		if (tpmeUpdateTime > TimeManager.Instance.GameTime) {
-			txt_ChallengeTime.text = Saver.TimeCycle(tpmeUpdateTime - TimeManager.Instance.GameTime).ToString ();
+			txt_ChallengeTime.text = Saver.TimeCycle(tpmeUpdateTime - TimeManager.Instance.GameTime);
 			btn_GotoChallenge.SetActive(false);
 		} else {
 			txt_ChallengeTime.text = "当前开放";
@@ -355,7 +355,7 @@ public class UI : MonoBehaviour
 	{
 		for(int i = 0;i < num;i++)
 		{
-			GameObject movingObj = Instantiate(obj_cup_moving,startPos,Quaternion.identity) as GameObject;
+			GameObject movingObj = Instantiate(obj_cup_moving,startPos,Quaternion.identity);
 			movingObj.transform.parent = ui_top.transform;
 			movingObj.transform.localScale = new Vector3(0.6f,0.6f,0.6f);
 			Vector3 randomPos = new Vector3(startPos.x+Random.Range(-5f,5f),startPos.y+Random.Range(-5f,5f),startPos.z+Random.Range(0f,0f));
@@ -448,7 +448,7 @@ public class UI : MonoBehaviour
 	}
 	public void OnZoom()
 	{
-		control.player.GetComponent<Player>().OnZoom(false,true);
+		control.player.OnZoom(false,true);
 	}
 
 	public void ShowPausePage()
@@ -527,7 +527,7 @@ public class UI : MonoBehaviour
 	GameObject tips;
 
 	void CreateFace(string str){
-		FA = Instantiate (faceAnim) as GameObject;
+		FA = Instantiate (faceAnim);
 		FA.GetComponent<Image> ().overrideSprite = Resources.Load (str, typeof(Sprite)) as Sprite;
 		FA.transform.SetParent (transform);
 		FA.transform.localPosition = new Vector3 (0, 46, 0);
@@ -664,7 +664,7 @@ public class UI : MonoBehaviour
 		{
 			Destroy(tips);
 		}
-		tips = Instantiate (tipsPlane) as GameObject;
+		tips = Instantiate (tipsPlane);
 		tips.GetComponent<TextTips> ().txt_tipsInfo.text = str;
 		tips.transform.SetParent (transform);
 		tips.transform.localPosition = new Vector3(0,0,0);
@@ -780,7 +780,7 @@ public class UI : MonoBehaviour
 		Debug.Log ("---------------------good Comment Award back :");
 		goodComment.SetActive (false);
 		Saver.SetIsComment (1);
-		btn_GoodComment.gameObject.SetActive (false);
+		btn_GoodComment.SetActive (false);
 
 		GetResTipsPlane (0, "好评奖励", 100);
 	}

@@ -34,7 +34,7 @@ public class UILoading : MonoBehaviour
         {
             al -= Time.deltaTime * 1.2f;
             rrgLogo.GetComponent<Image>().color = new Color(255, 255, 255, al);
-            UninstInfo.GetComponent<Text>().color = new Color(255, 255, 255, al);
+            UninstInfo.color = new Color(255, 255, 255, al);
 
             yield return new WaitForEndOfFrame();
         }
