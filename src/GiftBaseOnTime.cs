@@ -42,8 +42,7 @@ public class GiftBaseOnTime : MonoBehaviour {
 
 	public int GetTotalCurrentSec(){
 		
-		int currentTotalSeconds = (int)(DateTime.Now - new DateTime(2000,1,1)).TotalSeconds;
-		return currentTotalSeconds;
+		return (int)(DateTime.Now - new DateTime(2000,1,1)).TotalSeconds;
 	}
 		
 	public void StopInvoke(){

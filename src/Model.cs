@@ -144,8 +144,7 @@ public class Model : MonoBehaviour
 
     public string GetLevelTimerText(int tmpLevel)
     {
-        string tmpTimerText = ConvertTimerFromIntToString(levelCompleteTimeArr[tmpLevel]);
-        return tmpTimerText;
+        return ConvertTimerFromIntToString(levelCompleteTimeArr[tmpLevel]);
     }
 
     public string ConvertTimerFromIntToString(float timer)

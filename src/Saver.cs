@@ -64,14 +64,13 @@ public static class Saver
         string minute = ((time % 3600) / 60).ToString();
         string second = (time % 60).ToString();
 
-        string aa = string.Format("{0}{1}:{2}{3}:{4}{5}"
+        return string.Format("{0}{1}:{2}{3}:{4}{5}"
                             , (hour.Length == 2 ? int.Parse(hour.Substring(0, 1)) : 0)
                             , (hour.Length == 2 ? int.Parse(hour.Substring(1, 1)) : int.Parse(hour.Substring(0, 1)))
                             , (minute.Length == 2 ? int.Parse(minute.Substring(0, 1)) : 0)
                             , (minute.Length == 2 ? int.Parse(minute.Substring(1, 1)) : int.Parse(minute.Substring(0, 1)))
                             , (second.Length == 2 ? int.Parse(second.Substring(0, 1)) : 0)
                             , (second.Length == 2 ? int.Parse(second.Substring(1, 1)) : int.Parse(second.Substring(0, 1))));
-        return aa;
     }
 
     public static string GetUpdateTime()
@@ -86,8 +85,7 @@ public static class Saver
 
     public static int GetNowTime()
     {
-        int time = int.Parse(GetTimeStamp());
-        return time;
+        return int.Parse(GetTimeStamp());
     }
 
     public static string GetTimeStamp()

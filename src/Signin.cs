@@ -79,7 +79,6 @@ public class SignIn : MonoBehaviour
         m_day = Saver.GetSignIn();
         for (int i = 0; i < img_SignsOk.Length; i++)
         {
-            int temp = i + 1;
             // Order matters for the button color: earlier days turn it gray, then day m_day, when
             // due, turns it white. With m_day 2 and a claim due, there are two ticks and an active
             // button.

@@ -112,12 +112,10 @@ public class UISetting : MonoBehaviour
             case 2:
             case 3:
             case 4:
-                int a = gemsNum[temp - 1];
-                ui.GetResTipsPlane(1, "兑换成功", a);
+                ui.GetResTipsPlane(1, "兑换成功", gemsNum[temp - 1]);
                 break;
             case 5:
-                a = 100;
-                ui.GetResTipsPlane(1, "兑换成功", a);
+                ui.GetResTipsPlane(1, "兑换成功", 100);
                 break;
         }
     }
