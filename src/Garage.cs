@@ -168,9 +168,9 @@ public class Garage : MonoBehaviour {
 
 	bool CheckCarOwn()
 	{	
-		int isOwnd = PlayerPrefs.GetInt("carOwn" + selectObjIndex);
+		int isOwned = PlayerPrefs.GetInt("carOwn" + selectObjIndex);
 
-		if(isOwnd == 0)
+		if(isOwned == 0)
 		{
 			ui.btn_buy.SetActive(true);
 		
@@ -204,9 +204,9 @@ public class Garage : MonoBehaviour {
 
 		for( int i = 0 ; i < numPoint; i++)
 		{	
-			int isOwnd = PlayerPrefs.GetInt("carOwn" + i);
+			int isOwned = PlayerPrefs.GetInt("carOwn" + i);
 
-			if(isOwnd == 0)
+			if(isOwned == 0)
 			{
 				tempCars[i].transform.FindChild("platform").GetComponent<Renderer>().material = mat_plarform_lock;
 			}

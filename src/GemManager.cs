@@ -96,7 +96,7 @@ public class GemManager : MonoBehaviour {
 		SaveGem();
 	}
 
-	public void CreateMovingObj(string resType , string uiType , Vector3 startPos , int cionsNum){
+	public void CreateMovingObj(string resType , string uiType , Vector3 startPos , int resNum){
 
 		switch(uiType){
 		case "sign":
@@ -159,7 +159,7 @@ public class GemManager : MonoBehaviour {
 			Destroy(obj_cup , 1.8f);
 		}
 
-		StartCoroutine(OnEndMoveToGem(cionsNum,resType));
+		StartCoroutine(OnEndMoveToGem(resNum,resType));
 	}
 
 	IEnumerator OnEndMoveToGem(int num , string resType){

@@ -136,9 +136,9 @@ public class Map : MonoBehaviour
             string _data = asset.text;
             StringSplitOptions _option = StringSplitOptions.RemoveEmptyEntries;
             string[] _rows = _data.Split(new char[] { '\r', '\n' }, _option);
-            char[] _spliter = new char[] { ',' };
+            char[] _splitter = new char[] { ',' };
 
-            string[] _mapInfoStr = _rows[0].Split(_spliter, _option);
+            string[] _mapInfoStr = _rows[0].Split(_splitter, _option);
             m_mapData.width = int.Parse(_mapInfoStr[0]);
             m_mapData.length = int.Parse(_mapInfoStr[1]);
             m_mapData.coinNum = int.Parse(_mapInfoStr[2]);
@@ -154,7 +154,7 @@ public class Map : MonoBehaviour
                 {
                     break;
                 }
-                string[] _tempRow = _rows[(m_mapData.length - i)].Split(_spliter, _option);
+                string[] _tempRow = _rows[(m_mapData.length - i)].Split(_splitter, _option);
 
                 for (int j = 0; j < m_mapData.width; ++j)
                 {

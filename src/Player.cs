@@ -31,7 +31,7 @@ public class Player : MonoBehaviour
     Rigidbody rb;
     Animator m_animator;
     float zoomSpeed = 0.12f,turnInputValue;
-    bool isGo,isEnd,roomIn,roomOut,rommingIn,onSoundDrift;
+    bool isGo,isEnd,zoomIn,zoomOut,zoomingIn,onSoundDrift;
     int onDriftCount;
 
     void Start()
@@ -63,7 +63,7 @@ public class Player : MonoBehaviour
         {
             cam.transform.position = new Vector3 (transform.position.x, cam.transform.position.y, transform.position.z);            
         }
-        if (roomIn)
+        if (zoomIn)
         {
             if (cam.orthographicSize > 13f)
             {
@@ -71,10 +71,10 @@ public class Player : MonoBehaviour
             }
             else
             {
-                roomIn = false;
+                zoomIn = false;
             }
         }
-        if (roomOut)
+        if (zoomOut)
         {
             if (cam.orthographicSize < 30f)
             {
@@ -82,7 +82,7 @@ public class Player : MonoBehaviour
             }
             else
             {
-                roomOut = false;
+                zoomOut = false;
             }
         }
         if (runInStartPage)
@@ -246,28 +246,28 @@ public class Player : MonoBehaviour
     {
         if (autoChange)
         {
-            if (rommingIn)
+            if (zoomingIn)
             {
                 OnZoom(true, false);
-                rommingIn = false;
+                zoomingIn = false;
             }
             else
             {
                 OnZoom(false, false);
-                rommingIn = true;
+                zoomingIn = true;
             }
         }
         else
         {
             if (isZoomIn)
             {
-                roomIn = true;
-                roomOut = false;
+                zoomIn = true;
+                zoomOut = false;
             }
             else
             {
-                roomIn = false;
-                roomOut = true;
+                zoomIn = false;
+                zoomOut = true;
             }
         }
     }

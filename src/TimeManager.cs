@@ -23,9 +23,9 @@ public class TimeManager : MonoBehaviour
         get { return m_GameTime; }
         set { m_GameTime = value; }
     }
-    private long tpmeUpdateTime;
+    private long updateTime;
 
-    private float startFadingTimep;
+    private float backPressCount;
     bool fading;
     float time;
     float touchTime;
@@ -46,7 +46,7 @@ public class TimeManager : MonoBehaviour
             Saver.GetTime();
         }
 
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        updateTime = long.Parse(Saver.GetUpdateTime());
 
         StartCoroutine(RegisterTime());
     }
@@ -56,9 +56,9 @@ public class TimeManager : MonoBehaviour
         while (true)
         {
             m_GameTime++;
-            if (m_GameTime >= tpmeUpdateTime)
+            if (m_GameTime >= updateTime)
             {
-                long elapsed = m_GameTime - tpmeUpdateTime;
+                long elapsed = m_GameTime - updateTime;
                 long days = elapsed / 86400;
                 if (!Saver.GetOpenSign())
                 {
@@ -67,8 +67,8 @@ public class TimeManager : MonoBehaviour
                 PlayerPrefs.SetInt("GetVideoNum", 0);
                 Saver.SetFirstShare(0);
                 Saver.SetCanChallenge(0);
-                tpmeUpdateTime += 24 * 3600 * (days + 1);
-                Saver.SetUpdateTime(tpmeUpdateTime.ToString());
+                updateTime += 24 * 3600 * (days + 1);
+                Saver.SetUpdateTime(updateTime.ToString());
             }
             yield return new WaitForSeconds(1);
         }
@@ -85,14 +85,14 @@ public class TimeManager : MonoBehaviour
         // back out
         if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
-            if (startFadingTimep == 0)
+            if (backPressCount == 0)
             {
-                startFadingTimep++;
+                backPressCount++;
                 fading = true;
             }
             else
             {
-                startFadingTimep = 0;
+                backPressCount = 0;
                 time = 0;
                 fading = false;
                 AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -106,7 +106,7 @@ public class TimeManager : MonoBehaviour
             time += Time.deltaTime;
             if (time >= 3f)
             {
-                startFadingTimep = 0;
+                backPressCount = 0;
                 time = 0;
                 fading = false;
             }

@@ -97,7 +97,7 @@ public class UI : MonoBehaviour
 	}
 
 	bool IsShowTime = false;
-	long tpmeUpdateTime;
+	long updateTime;
 
 	void Start()
 	{
@@ -220,7 +220,7 @@ public class UI : MonoBehaviour
 	public void OpenChallengePlane()
 	{
 		challengePlane.SetActive (true);
-		tpmeUpdateTime = long.Parse (Saver.GetUpdateTime ());
+		updateTime = long.Parse (Saver.GetUpdateTime ());
 
 		if (!Saver.GetCanChallenge ()) {
 			IsShowTime = true;
@@ -255,8 +255,8 @@ public class UI : MonoBehaviour
 		if (!IsShowTime) {
 			return;
 		}
-		if (tpmeUpdateTime > TimeManager.Instance.GameTime) {
-			txt_ChallengeTime.text = Saver.TimeCycle(tpmeUpdateTime - TimeManager.Instance.GameTime);
+		if (updateTime > TimeManager.Instance.GameTime) {
+			txt_ChallengeTime.text = Saver.TimeCycle(updateTime - TimeManager.Instance.GameTime);
 			btn_GotoChallenge.SetActive(false);
 		} else {
 			txt_ChallengeTime.text = "当前开放";
@@ -504,9 +504,9 @@ public class UI : MonoBehaviour
 
 	public void PlayOverAnim(string str)
 	{
-		if(FA != null)
+		if(face != null)
 		{
-			Destroy(FA);
+			Destroy(face);
 		}
 		switch (str)
 		{
@@ -523,23 +523,23 @@ public class UI : MonoBehaviour
 	}
 
 
-	GameObject FA;
+	GameObject face;
 	GameObject tips;
 
 	void CreateFace(string str){
-		FA = Instantiate (faceAnim);
-		FA.GetComponent<Image> ().overrideSprite = Resources.Load (str, typeof(Sprite)) as Sprite;
-		FA.transform.SetParent (transform);
-		FA.transform.localPosition = new Vector3 (0, 46, 0);
-		FA.transform.localScale = Vector3.zero;
-		FA.transform.localRotation = new Quaternion (0, 0, 0, 0);
-		iTween.ScaleTo (FA, new Vector3 (1, 1, 1), 1.2f);
+		face = Instantiate (faceAnim);
+		face.GetComponent<Image> ().overrideSprite = Resources.Load (str, typeof(Sprite)) as Sprite;
+		face.transform.SetParent (transform);
+		face.transform.localPosition = new Vector3 (0, 46, 0);
+		face.transform.localScale = Vector3.zero;
+		face.transform.localRotation = new Quaternion (0, 0, 0, 0);
+		iTween.ScaleTo (face, new Vector3 (1, 1, 1), 1.2f);
 		StartCoroutine (FadeFace ());
 	}
 
 	IEnumerator FadeFace(){
 		yield return new WaitForSeconds (1.6f);
-		Destroy (FA);
+		Destroy (face);
 	}
 
 	public void ChangeGarageCar(bool isLeft)
@@ -555,23 +555,23 @@ public class UI : MonoBehaviour
 		GameObject.FindGameObjectWithTag("SoundManager").SendMessage("PlaySound","SelectCar");
 
 		int price = gemManager.carGemNeed[garage.selectObjIndex];
-		int payVideoNum = 0;
+		int payNum = 0;
 		if(price > 0){
-			payVideoNum = price;
-			if(gemManager.coin<payVideoNum){
+			payNum = price;
+			if(gemManager.coin<payNum){
 				print("without enough gem to buy car----coin");
 				OnClickShowTips("金币不足，请点击左上角金币钻石图标购买");
 				return;
 			}
-			gemManager.UpdateCoin(-payVideoNum);
+			gemManager.UpdateCoin(-payNum);
 		}else{
-			payVideoNum = (-price);
-			if(gemManager.gem<payVideoNum){
+			payNum = (-price);
+			if(gemManager.gem<payNum){
 				print("without enough gem to buy car----gem");
 				OnClickShowTips("钻石不足,请点击左上角金币钻石图标购买");
 				return;
 			}
-			gemManager.UpdateGem(-payVideoNum);
+			gemManager.UpdateGem(-payNum);
 		}
 		btn_buy.SetActive(false);
 		model.SelectCar();

@@ -12,8 +12,8 @@ public class UILoading : MonoBehaviour
     public GameObject tips;
     public Text UninstInfo;
     public Transform rrgLogo;
-    float al = 1;
-    float startFadingTimep;
+    float alpha = 1;
+    float backPressCount;
     bool fading;
     float time;
     float touchTime;
@@ -30,11 +30,11 @@ public class UILoading : MonoBehaviour
     {
         yield return new WaitForSeconds(2);
         // Alpha falls from 1 at 1.2 per second, so the fade lasts about 1 / 1.2 ≈ 0.83 seconds.
-        while (al > 0)
+        while (alpha > 0)
         {
-            al -= Time.deltaTime * 1.2f;
-            rrgLogo.GetComponent<Image>().color = new Color(255, 255, 255, al);
-            UninstInfo.color = new Color(255, 255, 255, al);
+            alpha -= Time.deltaTime * 1.2f;
+            rrgLogo.GetComponent<Image>().color = new Color(255, 255, 255, alpha);
+            UninstInfo.color = new Color(255, 255, 255, alpha);
 
             yield return new WaitForEndOfFrame();
         }
