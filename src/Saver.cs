@@ -75,7 +75,7 @@ public static class Saver
 
     public static string GetUpdateTime()
     {
-        return PlayerPrefs.GetString("FixedUndateTime", "1514736000");
+        return PlayerPrefs.GetString("FixedUndateTime", Consts.initialTime.ToString());
     }
 
     public static void SetUpdateTime(string time)
