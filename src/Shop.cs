@@ -109,18 +109,18 @@ public class Shop : MonoBehaviour
         {
             // Gives each listener its own item number. Capturing i directly would make every
             // button pass buyItems.Length + 1.
-            int temp = i + 1;
+            int item = i + 1;
             // Init runs again after every purchase, so old listeners are cleared to keep one
             // OnClickBuy call per click.
             buyItems[i].onClick.RemoveAllListeners();
-            buyItems[i].onClick.AddListener(() => OnClickBuy(temp));
+            buyItems[i].onClick.AddListener(() => OnClickBuy(item));
 
             // Only the first four buttons get badges, so hotTips and txt_hotTips need four
             // entries. buyItems needs six because OnClickBuy reads buyItems[5] for the coin item.
             switch (i)
             {
                 case 0:
-                    if (Saver.GetFirstPay(temp))
+                    if (Saver.GetFirstPay(item))
                     {
                         hotTips[i].overrideSprite = Resources.Load("first", typeof(Sprite)) as Sprite;
                         txt_hotTips[i].text = "首充只需1元\n" + "获得宝石";
@@ -133,7 +133,7 @@ public class Shop : MonoBehaviour
                     break;
                 case 1:
                 case 2:
-                    if (Saver.GetFirstPay(temp))
+                    if (Saver.GetFirstPay(item))
                     {
                         hotTips[i].overrideSprite = Resources.Load("first", typeof(Sprite)) as Sprite;
                         txt_hotTips[i].text = "首充双倍\n" + "获得宝石";
@@ -147,7 +147,7 @@ public class Shop : MonoBehaviour
                     }
                     break;
                 case 3:
-                    if (Saver.GetFirstPay(temp))
+                    if (Saver.GetFirstPay(item))
                     {
                         hotTips[i].overrideSprite = Resources.Load("first", typeof(Sprite)) as Sprite;
                         txt_hotTips[i].text = "首充双倍\n" + "获得宝石";
@@ -168,28 +168,28 @@ public class Shop : MonoBehaviour
     {
         Debug.Log("----------------BuyGoldsDiams  back   :" + key);
         // A non-numeric key makes int.Parse throw before anything is granted.
-        int temp = int.Parse(key);
-        buyDiamsPrice = gemsPrice[temp - 1];
+        int item = int.Parse(key);
+        buyDiamsPrice = gemsPrice[item - 1];
 
         // On a first purchase, key 3 grants 380 × 2 = 760 gems at price 32, while key 1 is reset
         // to 60 gems at price 1.
-        if (Saver.GetFirstPay(temp))
+        if (Saver.GetFirstPay(item))
         {
-            buyDiamsNum = gemsNum[temp - 1] * 2;
-            Saver.SetFirstPay(temp, 1);
-            if (temp == 1)
+            buyDiamsNum = gemsNum[item - 1] * 2;
+            Saver.SetFirstPay(item, 1);
+            if (item == 1)
             {
                 buyDiamsPrice = 1;
-                buyDiamsNum = gemsNum[temp - 1];
+                buyDiamsNum = gemsNum[item - 1];
             }
         }
         else
         {
-            buyDiamsNum = gemsNum[temp - 1];
+            buyDiamsNum = gemsNum[item - 1];
         }
 
-        GemManager.CreateMovingObj("img_gem", "shop", buyItems[temp - 1].transform.position, buyDiamsNum);
-        Saver.StatisticsPay(buyDiamsPrice, temp.ToString(), 1, 0);
+        GemManager.CreateMovingObj("img_gem", "shop", buyItems[item - 1].transform.position, buyDiamsNum);
+        Saver.StatisticsPay(buyDiamsPrice, item.ToString(), 1, 0);
         Init();
     }
 

@@ -105,14 +105,14 @@ public class UISetting : MonoBehaviour
         Debug.Log("-------RedeemCode  Back   :" + str);
         // "3" shows 380 gems and "5" shows 100. Any other number shows nothing, and a non-numeric
         // string makes int.Parse throw.
-        int temp = int.Parse(str);
-        switch (temp)
+        int award = int.Parse(str);
+        switch (award)
         {
             case 1:
             case 2:
             case 3:
             case 4:
-                ui.GetResTipsPlane(1, "兑换成功", gemsNum[temp - 1]);
+                ui.GetResTipsPlane(1, "兑换成功", gemsNum[award - 1]);
                 break;
             case 5:
                 ui.GetResTipsPlane(1, "兑换成功", 100);
