@@ -28,7 +28,6 @@ public class LevelManager : MonoBehaviour {
 		int nLevel = model.GetNewestLevel();
 		int page = Mathf.Min(nLevel / 12 + 1, maxLevelPage);
 
-		OnChangeLevelPage(false,page);
 		ui.ChangeLevelPage(false , page);
 	}
 	
