@@ -46,17 +46,6 @@ public class Player : MonoBehaviour
         tempTurnSpeed_02 = turnSpeed_02;
         ChangeCar(control.model.currentCar);
     }
-    private void Update()
-    {
-        if (!isGo)
-        {
-            return;
-        }
-        if (isEnd){
-            return;
-        }
-
-    }
     private void FixedUpdate()
     {
         if (isCameraFollowing)
